@@ -21,6 +21,9 @@ namespace LorreLix.controls
         private event SelectColor changeColorHandler = null;
         private event MMDColorNeeds demandColorHandler = null;
 
+        private const int WM_KEYDOWN = 0x100;
+        private const int WM_KEYUP = 0x101;
+
         private ListLoader ll;
 
         private IContainer components;
@@ -147,6 +150,29 @@ namespace LorreLix.controls
                     }
                     break;
             }
+        }
+
+        /// <summary>
+        /// Mono's grid acts on a key after its KeyDown event even when Handled is set, and opens
+        /// the cell for editing when a letter key goes down, Ctrl held or not, or comes up. So the
+        /// handler's Ctrl keys are handed to it here, before the grid sees them, and a key-up
+        /// reaches the grid only while a cell is being edited.
+        /// </summary>
+        protected override bool ProcessKeyPreview(ref Message m)
+        {
+            if (m.Msg == WM_KEYUP && !dgColorList.IsCurrentCellInEditMode) return true;
+            Keys keyData = (Keys)(int)m.WParam | ModifierKeys;
+            switch (m.Msg == WM_KEYDOWN ? keyData : Keys.None)
+            {
+                case (Keys.Control | Keys.Enter):
+                case (Keys.Control | Keys.E):
+                case (Keys.Control | Keys.S):
+                case (Keys.Control | Keys.Up):
+                case (Keys.Control | Keys.Down):
+                    dgColorList_KeyUp(dgColorList, new KeyEventArgs(keyData));
+                    return true;
+            }
+            return base.ProcessKeyPreview(ref m);
         }
 
         private void cmMenu_clicked(object sender, EventArgs e)
@@ -322,6 +348,7 @@ namespace LorreLix.controls
             MMDColor mc = ll[dgColorList.CurrentRow.Index];
             if (changeColorHandler != null) changeColorHandler(mc);
             dgColorList.CurrentRow.Cells[0].Style.BackColor = mc.toColor();
+            dgColorList.InvalidateCell(dgColorList.CurrentRow.Cells[0]);
             if (modifyParameterHandler != null) modifyParameterHandler(true);
         }
 
@@ -342,7 +369,11 @@ namespace LorreLix.controls
         /// </summary>
         private void setGrid(int row, MMDColor mc)
         {
+            // Mono's cells share the column template's style and do not repaint when a style
+            // changes, so each swatch gets a style of its own and is repainted.
+            dgColorList[0, row].Style = null;
             dgColorList[0, row].Style.BackColor = mc.toColor();
+            dgColorList.InvalidateCell(0, row);
             dgColorList[0, row].ReadOnly = true;
             dgColorList[1, row].Value = mc.name;
             dgColorList[2, row].Value = mc.comment;

@@ -40,8 +40,10 @@ namespace ZenlaLor.Util
             // callers need not care where a switch appeared.
             foreach (string s in args)
             {
-                if (s.StartsWith("/") ||
-                    s.StartsWith("-"))
+                // The first element is the program path, never a switch, even where it starts
+                // with '/' as on Linux.
+                if (al.Count > 0 && (s.StartsWith("/") ||
+                    s.StartsWith("-")))
                 {
                     checkParam(s);
                 }
