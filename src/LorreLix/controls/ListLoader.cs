@@ -117,10 +117,10 @@ namespace LorreLix.controls
 		public void move(int i,int dir)
 		{
 			MMDColor tmp = ls[i];
-			// The clone goes in before the original is removed, so with dir = 1 the item ends up
-			// only one place later; the clone replaces the original object in the list.
-			ls.Insert(i+dir,(MMDColor)tmp.Clone());
+			// The original is removed before the clone goes in at i+dir, so the item moves one
+			// place either way; the clone replaces the original object in the list.
 			ls.Remove(tmp);
+			ls.Insert(i+dir,(MMDColor)tmp.Clone());
 		}
 		
 		public int count

@@ -301,6 +301,7 @@ namespace LorreLix.controls
             if (i < 0 || i >= ll.count) return;
             dgColorList.Rows.Remove(dgColorList.Rows[i]);
             ll.remove(i);
+            if (modifyParameterHandler != null) modifyParameterHandler(true);
         }
 
         /// <summary>
@@ -321,7 +322,7 @@ namespace LorreLix.controls
             setGrid(i + dir, ll[i + dir]);
             // Moves the selection with the item, so pressing Ctrl+Up again keeps moving the same
             // colour.
-            dgColorList.Rows[i + dir].Cells[dgColorList.CurrentCell.ColumnIndex].Selected = true;
+            dgColorList.CurrentCell = dgColorList.Rows[i + dir].Cells[dgColorList.CurrentCell.ColumnIndex];
 
             if (modifyParameterHandler != null) modifyParameterHandler(true);
         }
