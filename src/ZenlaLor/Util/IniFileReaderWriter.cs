@@ -129,7 +129,9 @@ namespace ZenlaLor.Util
         ///</summary>
         public void removeAll()
         {
-            WritePrivateProfileString(null, null, null, this.sIniPath);
+            string[] sections = getAllSections();
+            if (sections == null) return;
+            foreach (string s in sections) removeValuesOf(s);
         }
 
         public string getValue(string sectionName, string key)
