@@ -22,9 +22,8 @@ namespace LorreLix.Tests
             "Red\t0.844\t0\t0\t0.49\t0\t0\tlips\n" +
             "Green\t0\t0.844\t0\t0\t0.49\t0\tleaves\n" +
             "short\t1\t2\n" +
-            "Blue\t0\t0\t0.844\t0\t0\t0.49\teyes\n" +
-            "Bad\tx\t0\t0\t0\t0\t0\tstops the reading\n" +
-            "After\t0\t0\t0\t0\t0\t0\tnot read\n";
+            "Bad\tx\t0\t0\t0\t0\t0\tskipped\n" +
+            "Blue\t0\t0\t0.844\t0\t0\t0.49\teyes\n";
 
         private readonly string path;
         private readonly Form1 form;
@@ -135,6 +134,10 @@ namespace LorreLix.Tests
             ListLoader ll = Field<ListLoader>(list, "ll");
             Assert.NotSame(ll[1], ll[4]);
             Assert.NotEqual(title, form.Text);
+
+            list.GetType().GetField("demandColorHandler", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(list, null);
+            Menu("cmReplace");
+            Assert.Equal(5, ll.count);
         }
 
         [Fact]

@@ -22,6 +22,7 @@ namespace LorreLix.Tests
             Assert.False(ep.hasSwitch("-"));
             Assert.Null(ep.getSwitchValue("missing"));
             Assert.Equal(2, ep.switchParamCount);
+            Assert.Equal("2", new EnvironmentParams(new[] { "p", "/n:1", "/N:2" }).getSwitchValue("n"));
         }
 
         [Fact]

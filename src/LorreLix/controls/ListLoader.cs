@@ -47,25 +47,24 @@ namespace LorreLix.controls
 					MMDColor mc = new MMDColor();
 					int index = 0;
 					mc.name = param[index++];
-					// One unparsable number stops loading altogether, so later lines are lost and
-					// earlier ones kept.
+					// A line with an unparsable number is skipped, and the lines after it are still read.
 					if(!double.TryParse(param[index++], out mc.diffuse.r)){
-					   return;
+					   continue;
 					}
 					if(!double.TryParse(param[index++], out mc.diffuse.g)){
-					   return;
+					   continue;
 					}
 					if(!double.TryParse(param[index++], out mc.diffuse.b)){
-					   return;
+					   continue;
 					}
 					if(!double.TryParse(param[index++], out mc.ambient.r)){
-					   return;
+					   continue;
 					}
 					if(!double.TryParse(param[index++], out mc.ambient.g)){
-					   return;
+					   continue;
 					}
 					if(!double.TryParse(param[index++], out mc.ambient.b)){
-					   return;
+					   continue;
 					}
 					mc.comment = param[index++];
 					ls.Add(mc);

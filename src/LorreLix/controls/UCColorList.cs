@@ -204,7 +204,7 @@ namespace LorreLix.controls
                     storeAll(null);
                     break;
                 case 6: // replace
-                    replaceRow(demandColorHandler());
+                    if (demandColorHandler != null) replaceRow(demandColorHandler());
                     break;
             }
         }

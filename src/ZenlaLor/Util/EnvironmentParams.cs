@@ -89,9 +89,9 @@ namespace ZenlaLor.Util
                 // A switch without a value is recorded as "1" so that it reads as present.
                 value = "1";
             }
-            // Keys are lower-cased so lookups ignore case; Hashtable.Add throws ArgumentException
-            // when the same switch is given twice, even in a different case.
-            ht.Add(key.ToLower(), value);
+            // Keys are lower-cased so lookups ignore case; a switch given twice, even in a
+            // different case, keeps the last value.
+            ht[key.ToLower()] = value;
         }
         /// <summary>
         /// 実行しているアプリケーションのディレクトリパスを返す
