@@ -126,7 +126,7 @@ namespace LorreLix.controls
             {
                 case (Keys.Control | Keys.Enter):
                 case (Keys.Control | Keys.E):
-                    if (selectColorHandler != null) selectColorHandler(ll[i]);
+                    if (selectColorHandler != null && i >= 0) selectColorHandler(ll[i]);
                     break;
                 case (Keys.Control | Keys.S):
                     storeAll(null);
@@ -198,7 +198,7 @@ namespace LorreLix.controls
                     deleteRow(cr);
                     break;
                 case 4: // change-c
-                    if (cr >= 0 && cr < ll.count && selectColorHandler != null) changeColor();
+                    if (cr >= 0 && cr < ll.count && changeColorHandler != null) changeColor();
                     break;
                 case 5: // save
                     storeAll(null);
@@ -310,7 +310,7 @@ namespace LorreLix.controls
         /// </summary>
         public void moveRow(int i, int dir)
         {
-            if (i + dir < 0 || i + dir >= ll.count) return;
+            if (i < 0 || i + dir < 0 || i + dir >= ll.count) return;
 
             MMDColor mcs = (MMDColor)ll[i].Clone();
             MMDColor mct = (MMDColor)ll[i + dir].Clone();
