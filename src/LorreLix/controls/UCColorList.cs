@@ -93,7 +93,7 @@ namespace LorreLix.controls
             dgColorList.DoubleClick += new EventHandler(dgColorList_DoubleClick);
             // Handled on KeyDown rather than KeyUp so that setting e.Handled for Ctrl+Up/Down can
             // keep the grid from also acting on the arrow key.
-            dgColorList.KeyDown += new KeyEventHandler(dgColorList_KeyUp);
+            dgColorList.KeyDown += new KeyEventHandler(dgColorList_KeyDown);
 
             // context menu
             cmInsert.Tag = 0;
@@ -113,7 +113,7 @@ namespace LorreLix.controls
             cmReplace.Click += new EventHandler(cmMenu_clicked);
         }
 
-        private void dgColorList_KeyUp(object sender, KeyEventArgs e)
+        private void dgColorList_KeyDown(object sender, KeyEventArgs e)
         {
             DataGridViewRow dr = dgColorList.CurrentRow;
             int i = (dr != null) ? dr.Index : -1;
@@ -169,7 +169,7 @@ namespace LorreLix.controls
                 case (Keys.Control | Keys.S):
                 case (Keys.Control | Keys.Up):
                 case (Keys.Control | Keys.Down):
-                    dgColorList_KeyUp(dgColorList, new KeyEventArgs(keyData));
+                    dgColorList_KeyDown(dgColorList, new KeyEventArgs(keyData));
                     return true;
             }
             return base.ProcessKeyPreview(ref m);
