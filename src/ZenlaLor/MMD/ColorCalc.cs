@@ -23,7 +23,7 @@ namespace ZenlaLor.MMD
         public static MMDColor toMMDColor(Color rgb)
         {
             // Every conversion from a screen colour assumes the default light level.
-            return toMMDColor((double)rgb.R, (double)rgb.G, (double)rgb.B, LIGHT_DEFAULT);
+            return toMMDColor(rgb.R, rgb.G, rgb.B, LIGHT_DEFAULT);
         }
         /// <summary>
         /// rgb値からMMDカラーパレットを生成する
@@ -38,7 +38,7 @@ namespace ZenlaLor.MMD
             MMDColor mc = new MMDColor();
             
             // 0 - 1 に正規化
-            double light = (double)lightVal / COLOR_MAX;
+            double light = lightVal / COLOR_MAX;
             
             // diffuse は光源を除いた値。光源が 0 の時は割り算しない。
             if (light > 0)
@@ -81,7 +81,7 @@ namespace ZenlaLor.MMD
         public static Color toColor(MMDColor mc, int light)
         {
             // 光源を正規化
-            double n_light = (double)light / COLOR_MAX;
+            double n_light = light / COLOR_MAX;
 
             // diffuse * light + ambient
             double red   =  mc.diffuse.r > 0 ? n_light * mc.diffuse.r : 0;

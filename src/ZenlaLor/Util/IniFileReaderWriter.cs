@@ -145,7 +145,7 @@ namespace ZenlaLor.Util
         public uint getValueAsUint(string sectionName, string key)
         {
             // A missing or non-numeric value yields DEFAULT_INT, 0.
-            return (uint)GetPrivateProfileInt(sectionName, key, DEFAULT_INT, sIniPath);
+            return GetPrivateProfileInt(sectionName, key, DEFAULT_INT, sIniPath);
         }
         public bool getValueAsBool(string sectionName, string key)
         {
