@@ -62,27 +62,27 @@ namespace ZenlaLor.Util
             }
             // IndexOf finds the first colon, so "/path:c:\windows" splits into key "path" and
             // value "c:\windows", keeping later colons in the value.
-            int    lastSepIndex = s.IndexOf(":");
-            bool   containsSep  = lastSepIndex >= 0;
+            int    sepIndex     = s.IndexOf(":");
+            bool   containsSep  = sepIndex >= 0;
             if(!containsSep)
             {
                 // With no colon the key runs to the end of the string, e.g. "/v" gives length 2,
                 // then 1 after the decrement, so the key is "v".
-                lastSepIndex = s.Length;
+                sepIndex = s.Length;
             }
             //   /path:c:\windows の場合、/ の次のインデックスが p なので、
             //   1 で始めることで、"path" が取り出せる。
             //   1 以降:の前までのインデックスが max 値となるため、
             //   セパレータの位置から 1 戻してあげる。
-            lastSepIndex--;
+            sepIndex--;
             // A switch like "/:x" yields an empty key.
-            string key   = s.Substring(1,lastSepIndex);
+            string key   = s.Substring(1,sepIndex);
             string value = null;
             if (containsSep)
             {
                 // Skips the colon itself: for "/path:c:\x" the colon sits at 5, the decremented
                 // index is 4, and the value starts at 6.
-                value = s.Substring(lastSepIndex + 2);
+                value = s.Substring(sepIndex + 2);
             }
             else
             {
@@ -163,8 +163,8 @@ namespace ZenlaLor.Util
                 return null;
             }
             // The key order follows the hash table and is not the order the switches were typed.
-            ArrayList al = new ArrayList(ht.Keys);
-            return (string[])al.ToArray(typeof(string));
+            ArrayList keys = new ArrayList(ht.Keys);
+            return (string[])keys.ToArray(typeof(string));
         }
         /// <summary>
         /// 指定したキーがスイッチキーとして入力されているかどうか調べる

@@ -152,10 +152,10 @@ namespace ZenlaLor.Util
             string ret = getValue(sectionName, key);
             if (ret == null || ret.Length < 1) return false;
 
-            bool isBool = false;
-            bool val = bool.TryParse(ret, out isBool);
-            if (isBool) 
-                return val;
+            bool val = false;
+            bool isBool = bool.TryParse(ret, out val);
+            if (val) 
+                return isBool;
             else
                 return false;
         }
