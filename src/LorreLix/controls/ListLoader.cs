@@ -87,13 +87,13 @@ namespace LorreLix.controls
 					// Numbers are written with the current culture, as TryParse reads them; a tab
 					// inside a name or comment would shift the fields on reload.
 					sw.WriteLine(
-						mc.name + '\t' +
-						mc.diffuse.r + '\t' +
-						mc.diffuse.g + '\t' +
-						mc.diffuse.b + '\t' +
-						mc.ambient.r + '\t' +
-						mc.ambient.g + '\t' +
-						mc.ambient.b + '\t' +
+						mc.name + SEP +
+						mc.diffuse.r + SEP +
+						mc.diffuse.g + SEP +
+						mc.diffuse.b + SEP +
+						mc.ambient.r + SEP +
+						mc.ambient.g + SEP +
+						mc.ambient.b + SEP +
 						mc.comment
 					);
 				}
