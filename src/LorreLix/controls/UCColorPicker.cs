@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace LorreLix.controls {
@@ -14,11 +13,9 @@ namespace LorreLix.controls {
         public delegate void ColorPickerUI();
         private ColorPickerUI colorSelectStartHandler;
         public event ColorPickerUI onColorSelectStart {
-            [MethodImpl(MethodImplOptions.Synchronized)]
             add {
                 colorSelectStartHandler += value;
             }
-            [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
                 colorSelectStartHandler -= value;
             }
@@ -26,11 +23,9 @@ namespace LorreLix.controls {
         public delegate void ColorSelected(Color c);
         private ColorSelected colorSelectEndHandler;
         public event ColorSelected onColorSelectEnd {
-            [MethodImpl(MethodImplOptions.Synchronized)]
             add {
                 colorSelectEndHandler += value;
             }
-            [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
                 colorSelectEndHandler -= value;
             }
