@@ -86,7 +86,7 @@ namespace LorreLix.Tests
         }
 
         [Fact]
-        public void P1_StartShowsThePaletteAndWhite()
+        public void StartShowsThePaletteAndWhite()
         {
             Assert.Equal(new[] { "Red", "Green", "Blue" }, Names());
             Assert.Equal(Color.FromArgb(254, 0, 0).ToArgb(), Swatch(0).ToArgb());
@@ -96,7 +96,7 @@ namespace LorreLix.Tests
         }
 
         [Fact]
-        public void P2_DragFromTheEyedropperPicksTheScreenColour()
+        public void DragFromTheEyedropperPicksTheScreenColour()
         {
             using (Form area = new Form())
             {
@@ -119,7 +119,7 @@ namespace LorreLix.Tests
         }
 
         [Fact]
-        public void P3_AddInsertAndReplacePutTheCurrentColour()
+        public void AddInsertAndReplacePutTheCurrentColour()
         {
             int white = Color.White.ToArgb();
             Field<Button>(form, "btAdd").PerformClick();
@@ -141,7 +141,7 @@ namespace LorreLix.Tests
         }
 
         [Fact]
-        public void P4_EditedNameAndDescriptionGoIntoThePalette()
+        public void EditedNameAndDescriptionGoIntoThePalette()
         {
             grid.CurrentCell = grid[2, 1];
             grid.BeginEdit(true);
@@ -153,7 +153,7 @@ namespace LorreLix.Tests
         }
 
         [Fact]
-        public void P5_DoubleClickMakesTheRowColourCurrent()
+        public void DoubleClickMakesTheRowColourCurrent()
         {
             grid.CurrentCell = grid[1, 2];
             Call(grid, "OnDoubleClick", EventArgs.Empty);
@@ -163,7 +163,7 @@ namespace LorreLix.Tests
         }
 
         [Fact]
-        public void P7_MovingDownTwiceCarriesTheSameColour()
+        public void MovingDownTwiceCarriesTheSameColour()
         {
             grid.CurrentCell = grid[1, 0];
             Menu("cmDown");
@@ -176,7 +176,7 @@ namespace LorreLix.Tests
         }
 
         [Fact]
-        public void P8_DeleteRemovesTheRowAndMarksTheChange()
+        public void DeleteRemovesTheRowAndMarksTheChange()
         {
             grid.CurrentCell = grid[1, 1];
             Key(Keys.Delete);
@@ -187,7 +187,7 @@ namespace LorreLix.Tests
         }
 
         [Fact]
-        public void P9_SaveRewritesThePaletteAndClearsTheMark()
+        public void SaveRewritesThePaletteAndClearsTheMark()
         {
             Field<Button>(form, "btAdd").PerformClick();
             Key(Keys.Control | Keys.S);
@@ -200,7 +200,7 @@ namespace LorreLix.Tests
         }
 
         [Fact]
-        public void P11_ResizeGrowsTheGridAndKeepsTheEdges()
+        public void ResizeGrowsTheGridAndKeepsTheEdges()
         {
             Control add = Field<Button>(form, "btAdd");
             Control guide = Field<Label>(form, "lbGuide");
